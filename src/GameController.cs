@@ -86,6 +86,7 @@ public class GameController : MonoBehaviour
         terrainController.trackerTransform = playerVehicleController.transform;
         playerVehicleController.speedometer = speedometer;
         trafficGenerator.playerTransform = playerVehicleController.transform;
+        playerVehicleController.GetComponent<Overtaker>().onOvertakeDone += OnOvertakeDone;
 
         gameLoading.SetActive(true);
         // Only the first run since the menu waits for the native enter hook, which is expected to

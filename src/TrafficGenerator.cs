@@ -71,9 +71,9 @@ public class TrafficGenerator : MonoBehaviour
         vehiclesPool = new TrafficVehicleController[this.totalVehiclesCount];
         for (int i = 0; i < this.totalVehiclesCount; i++) {
             // The pool cycles through the prefabs, so with 20 slots and 3 prefabs entries 0, 3, 6
-            // and so on share the first prefab object.
+            // and so on are instances of the first prefab.
             int vehicleIndex = i % vehicles.Length;
-            var currentInstance = vehicles[vehicleIndex].transform;
+            var currentInstance = Instantiate(vehicles[vehicleIndex]).transform;
             currentInstance.gameObject.SetActive( false );
 
             var trafficVehicleController = currentInstance.GetComponent<TrafficVehicleController>();
