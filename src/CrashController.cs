@@ -57,7 +57,7 @@ public class CrashController: MonoBehaviour {
             TrafficVehicleController vehicle = collider.transform.parent.GetComponent<TrafficVehicleController>();
             CriminalController criminalController = vehicle.GetComponent<CriminalController>();
             if (criminalController.isCriminal) {
-                audioController.crash.PlayOneShot(audioController.crash.clip);
+                audioController.crashEnemy.PlayOneShot(audioController.crashEnemy.clip);
                 ExplosionCtrl(true);
                 criminalController.OnCrashed();
                 gameController.OnEnemyDestroyed();

@@ -101,14 +101,14 @@ public class TrafficGenerator : MonoBehaviour
     }
 
     private void GenerateVehicle(int laneIndex) {
-        // The check is strict, so up to maxActiveVehicles + 1 cars can be active.
-        if( vehicleCount > maxActiveVehicles ) {
+        // At maxActiveVehicles active cars nothing more spawns.
+        if( vehicleCount >= maxActiveVehicles ) {
             return;
         }
 
         // The int overload of Random.Range excludes its upper bound, so with 20 entries this picks
-        // 0 to 18.
-        var vehicleIndex = Random.Range(0, vehiclesPool.Length - 1 );
+        // 0 to 19.
+        var vehicleIndex = Random.Range(0, vehiclesPool.Length );
 
         TrafficVehicleController randomVehicle = vehiclesPool[vehicleIndex];
         if ( randomVehicle.gameObject.activeSelf ) {

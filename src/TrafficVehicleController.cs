@@ -143,7 +143,7 @@ public class TrafficVehicleController : MonoBehaviour {
             if (transform.position.x >= switchingTargetX)
             {
                 // Overshoot is translated back this frame so the car ends on the lane center.
-                xAmount = transform.position.x - switchingTargetX;
+                xAmount = switchingTargetX - transform.position.x;
                 changeState(State.NORMAL);
             }
             else
@@ -155,7 +155,7 @@ public class TrafficVehicleController : MonoBehaviour {
         {
             if (transform.position.x <= switchingTargetX)
             {
-                xAmount = transform.position.x - switchingTargetX;
+                xAmount = switchingTargetX - transform.position.x;
                 changeState(State.NORMAL);
             }
             else
