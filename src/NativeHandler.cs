@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class NativeHandler
 {
-    public const string YOUTUBE_URL = "https://www.youtube.com/channel/YOUR_CHANNEL_ID";
-    public const string MORE_APPS_URL = "https://play.google.com/store/apps/developer?id=YOUR_DEVELOPER_ID";
+    private const string YOUTUBE_URL = "https://www.youtube.com/channel/YOUR_CHANNEL_ID";
+    private const string MORE_APPS_URL = "https://play.google.com/store/apps/developer?id=YOUR_DEVELOPER_ID";
 
     private static GameObject receiver;
 

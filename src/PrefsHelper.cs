@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public static class PrefsHelper
 {
-    public const string PREFS_MONEY = "prefs_money";
-    public const string PREFS_APP_STARTS = "prefs_app_starts";
+    private const string PREFS_MONEY = "prefs_money";
+    private const string PREFS_APP_STARTS = "prefs_app_starts";
 
     public static int GetInt(string key, int defaultValue)
     {

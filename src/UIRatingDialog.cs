@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class UIRatingDialog : MonoBehaviour
 {
-    public const string STORE_URL = "market://details?id=YOUR_PACKAGE_NAME";
+    private const string STORE_URL = "market://details?id=YOUR_PACKAGE_NAME";
 
     public void OnRateClicked()
     {

@@ -16,6 +16,9 @@ public class CrashTests : SceneTest
         Engine.Frame();
 
         Assert.Equal(" 1", game.lblCloseCalls.text);
+        int paid = int.Parse(Find<MessageController>().GetComponent<UnityEngine.UI.Text>().text.Substring(2));
+        Assert.InRange(paid, (int)(19 * 1.2f), (int)(20 * 1.2f));
+        Assert.Equal("$" + ((int)player.currentDistance / 10 + paid), game.lblMoney.text);
         Assert.Equal(PlayerVehicleController.State.RESUMED, player.state);
         Assert.Same(audio.crashEnemy.clip, audio.crashEnemy.lastPlayed);
         Assert.Null(audio.crash.lastPlayed);
@@ -68,29 +71,29 @@ public class CrashTests : SceneTest
     }
 
     [Fact]
-    public void SecondCrashTakesTheBreakQuitAfterTheFirstTakesTheExitRestartReloads()
+    public void QuitAfterTheFirstCrashTakesTheExitRestartReloadsTheSecondTakesTheBreak()
     {
+        Crash(Started());
+        Scenes.Click("btnQuit");
+        Assert.Contains("OnGameExitCallback", console.ToString());
+        Engine.Frame();
+        Assert.NotNull(Find<MainMenuController>());
+
         var game = Started();
         Crash(game);
         Assert.DoesNotContain("OnGameBreakCallback", console.ToString());
-
         Scenes.Click("btnRestart");
         Engine.Frame();
         var restarted = Find<GameController>();
         Assert.NotSame(game, restarted);
         Assert.True(restarted.gameStartPanel.activeSelf);
-        Scenes.Click("btnTapToStart");
         restarted.trafficGenerator.maxActiveVehicles = 0;
+        Scenes.Click("btnTapToStart");
         Crash(restarted);
+
         Assert.Equal(2, GameController.CRASH_COUNT);
         Assert.Contains("OnGameBreakCallback", console.ToString());
-
-        GameController.CRASH_COUNT = 1;
-        Scenes.Click("btnQuit");
-        Assert.Contains("OnGameExitCallback", console.ToString());
-        Engine.Frame();
-        Assert.NotNull(Find<MainMenuController>());
-        Assert.Equal(0, GameController.CRASH_COUNT);
+        Assert.True(restarted.gameFinishedPanel.activeSelf);
     }
 
     [Fact]

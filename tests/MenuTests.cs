@@ -75,7 +75,7 @@ public class MenuTests : SceneTest
         var dialog = Menu().rewardClaimedDialog;
         Scenes.Click("btnGifts");
         Scenes.Click("btnYoutube");
-        Assert.Contains("open " + NativeHandler.YOUTUBE_URL, console.ToString());
+        Assert.Contains("open https://www.youtube.com/channel/YOUR_CHANNEL_ID", console.ToString());
         Assert.Equal(0, PrefsHelper.GetMoney());
         Engine.Focus(true);
         Assert.Equal(100, PrefsHelper.GetMoney());
@@ -106,7 +106,7 @@ public class MenuTests : SceneTest
         Scenes.Click("btnWeb");
         Assert.Contains("open http://studio.example?os=android", console.ToString());
         Scenes.Click("btnMoreGames");
-        Assert.Contains("open " + NativeHandler.MORE_APPS_URL, console.ToString());
+        Assert.Contains("open https://play.google.com/store/apps/developer?id=YOUR_DEVELOPER_ID", console.ToString());
         Assert.False(Menu().moreGamesBubble.activeSelf);
 
         Scenes.Click("btnGifts");
@@ -131,7 +131,7 @@ public class MenuTests : SceneTest
         Scenes.Click("btnRate");
 
         Assert.False(Menu().ratingDialog.gameObject.activeSelf);
-        Assert.Contains("open " + UIRatingDialog.STORE_URL, console.ToString());
+        Assert.Contains("open market://details?id=YOUR_PACKAGE_NAME", console.ToString());
         Load(Levels.MAIN_MENU);
         Assert.False(Menu().ratingDialog.gameObject.activeSelf);
     }
