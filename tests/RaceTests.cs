@@ -100,9 +100,10 @@ public class RaceTests : SceneTest
     {
         var game = Started();
         var message = Find<MessageController>().GetComponent<Text>();
-        PlaceCar(2, TrafficGenerator.LANES[2], 6, 10);
-        game.playerVehicleController.currentSpeed = 10;
+        var slow = PlaceCar(2, TrafficGenerator.LANES[2], 6, 2);
+        game.playerVehicleController.currentSpeed = 15;
         Engine.Run(2);
+        Assert.True(slow.transform.position.z < game.playerVehicleController.transform.position.z - 4);
         Assert.Equal(" 0", game.lblCloseCalls.text);
 
         PlaceCar(2, TrafficGenerator.LANES[2], 6, 10);
