@@ -19,6 +19,7 @@ public static class Program
         Engine.Run(0.5f);
 
         var game = UnityEngine.Object.FindObjectOfType<GameController>();
+        var speed = UnityEngine.Object.FindObjectOfType<SpeedometerController>().GetComponent<UnityEngine.UI.Text>();
         Scenes.Click("btnTapToStart");
         Engine.Press(KeyCode.UpArrow);
         for (int frame = 1; frame <= 120 * FPS; frame++)
@@ -32,7 +33,7 @@ public static class Program
             Engine.Frame();
             if (frame % FPS == 0)
             {
-                Console.WriteLine($"{frame / FPS,3} s  money {game.lblMoney.text}  close calls{game.lblCloseCalls.text}  speed {UnityEngine.Object.FindObjectOfType<SpeedometerController>().GetComponent<UnityEngine.UI.Text>().text}");
+                Console.WriteLine($"{frame / FPS,3} s  money {game.lblMoney.text}  close calls{game.lblCloseCalls.text}  speed {speed.text}");
             }
             if (game.gameFinishedPanel.activeSelf)
             {
