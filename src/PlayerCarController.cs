@@ -173,12 +173,14 @@ public class PlayerCarController : PlayerVehicleController
     {
         if (Input.GetKey(KeyCode.UpArrow))
         {
-            // Up wins over Down; holding one key does not clear the other flag set earlier.
+            // Up wins over Down; each key clears the other's flag.
             UserInput.throttle = true;
+            UserInput.brake = false;
         }
         else if (Input.GetKey(KeyCode.DownArrow))
         {
             UserInput.brake = true;
+            UserInput.throttle = false;
         }
         else
         {

@@ -172,10 +172,12 @@ public class PlayerInCarController : PlayerVehicleController
         if (Input.GetKey(KeyCode.UpArrow))
         {
             UserInput.throttle = true;
+            UserInput.brake = false;
         }
         else if (Input.GetKey(KeyCode.DownArrow))
         {
             UserInput.brake = true;
+            UserInput.throttle = false;
         }
         else
         {

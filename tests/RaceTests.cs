@@ -59,6 +59,22 @@ public class RaceTests : SceneTest
         Assert.All(game.terrainController.tiles, tile => Assert.True(car.transform.position.z - tile.position.z <= game.terrainController.tileLength));
     }
 
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void HoldingOnlyDownAfterUpSlowsTheCar(int vehicle)
+    {
+        var car = Started(vehicle).playerVehicleController;
+        Engine.Press(KeyCode.UpArrow);
+        Engine.Run(5);
+        var speed = car.currentSpeed;
+        Engine.Release(KeyCode.UpArrow);
+        Engine.Press(KeyCode.DownArrow);
+        Engine.Run(0.5f);
+
+        Assert.True(car.currentSpeed < speed);
+    }
+
     [Fact]
     public void CockpitCameraSitsAtItsPositionAndTheWheelTurns()
     {
