@@ -110,8 +110,8 @@ public class GameController : MonoBehaviour
 
     private void Update()
     {
-        // Escape pauses and skips the money and label refresh for this frame.
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // Escape pauses a running race and skips the money and label refresh for this frame.
+        if (Input.GetKeyDown(KeyCode.Escape) && playerVehicleController.state == PlayerVehicleController.State.RESUMED)
         {
             OnPauseClicked();
             return;

@@ -165,8 +165,8 @@ public class TrafficVehicleController : MonoBehaviour {
         }
 
         // Translate is in local space, so for a car turned 180 degrees forward means toward the
-        // player.
-        transform.Translate(xAmount, 0, currentSpeed * Time.deltaTime);
+        // player, and the world X step toward the target lane is flipped.
+        transform.Translate(IsInOppositeDirection ? -xAmount : xAmount, 0, currentSpeed * Time.deltaTime);
 
         if (playerTransform != null)
         {
@@ -313,20 +313,20 @@ public class TrafficVehicleController : MonoBehaviour {
 
         // Four rays check ahead-diagonal, wide diagonal, straight side and rear-diagonal; any hit
         // makes the lane unsafe.
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * 0.5f * zMultipiler, 0, totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * zMultipiler, 0, totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-zMultipiler, 0, 0), totalDetectionDistanceX))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-1, 0, 0), totalDetectionDistanceX))
         {
             return false;
         }
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * zMultipiler, 0, -totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
@@ -343,20 +343,20 @@ public class TrafficVehicleController : MonoBehaviour {
 
         int zMultipiler = this.IsInOppositeDirection ? -1 : 1;
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * 0.5f * zMultipiler, 0, totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * zMultipiler, 0, totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(zMultipiler, 0, 0), totalDetectionDistanceX))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(1, 0, 0), totalDetectionDistanceX))
         {
             return false;
         }
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * zMultipiler, 0, -totalDetectionDistanceZ).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }

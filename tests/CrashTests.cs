@@ -63,6 +63,24 @@ public class CrashTests : SceneTest
         Assert.Equal(CameraController.State.PAUSED, game.cameraController.state);
     }
 
+    [Fact]
+    public void EscapeAtTheStartOrGameOverPanelDoesNotPause()
+    {
+        Load(Levels.GAME);
+        var game = Find<GameController>();
+        Find<TrafficGenerator>().maxActiveVehicles = 0;
+        Engine.Press(KeyCode.Escape);
+        Engine.Frame();
+        Assert.False(game.gamePausedPanel.activeSelf);
+
+        Engine.Release(KeyCode.Escape);
+        Scenes.Click("btnTapToStart");
+        Crash(game);
+        Engine.Press(KeyCode.Escape);
+        Engine.Frame();
+        Assert.False(game.gamePausedPanel.activeSelf);
+    }
+
     static void Crash(GameController game)
     {
         PlaceCar(1, 0, 8, 10);
