@@ -79,8 +79,7 @@ public class GameController : MonoBehaviour
             VehicleSelectMenuController.SELECTED_VEHICLE_INDEX = testVehicleIndex;
         }
         // Throws if the selected index is outside playerVehiclePrefabs.
-        Transform tmp = (Transform)Instantiate(playerVehiclePrefabs[VehicleSelectMenuController.SELECTED_VEHICLE_INDEX].transform);
-        playerVehicleController = tmp.GetComponent<PlayerVehicleController>();
+        playerVehicleController = Instantiate(playerVehiclePrefabs[VehicleSelectMenuController.SELECTED_VEHICLE_INDEX]);
         playerVehicleController.steeringMode = steeringMode;
         playerVehicleController.SetupCamera(cameraController);
         terrainController.trackerTransform = playerVehicleController.transform;

@@ -210,20 +210,17 @@ public class PlayerCarController : PlayerVehicleController
     private void SpeedUp()
     {
         // Clamping keeps speed at least minSpeed, so the car never stops.
-        float speed = Mathf.Clamp(currentSpeed + accelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + accelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void SlowDown()
     {
-        float speed = Mathf.Clamp(currentSpeed + brakeDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + brakeDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void FenceSlowDown()
     {
-        float speed = Mathf.Clamp(currentSpeed + fenceDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + fenceDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void SpeedNormalize()
@@ -234,8 +231,7 @@ public class PlayerCarController : PlayerVehicleController
             return;
         }
 
-        float speed = Mathf.Clamp(currentSpeed + deceleration * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + deceleration * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void UpdateCarLights()

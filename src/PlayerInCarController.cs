@@ -206,20 +206,17 @@ public class PlayerInCarController : PlayerVehicleController
 
     private void SpeedUp()
     {
-        float speed = Mathf.Clamp(currentSpeed + accelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + accelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void SlowDown()
     {
-        float speed = Mathf.Clamp(currentSpeed + brakeDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + brakeDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void FenceSlowDown()
     {
-        float speed = Mathf.Clamp(currentSpeed + fenceDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + fenceDeccelerationZ * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void SpeedNormalize()
@@ -229,8 +226,7 @@ public class PlayerInCarController : PlayerVehicleController
             return;
         }
 
-        float speed = Mathf.Clamp(currentSpeed + deceleration * Time.deltaTime, minSpeed, maxSpeed);
-        currentSpeed = speed;
+        currentSpeed = Mathf.Clamp(currentSpeed + deceleration * Time.deltaTime, minSpeed, maxSpeed);
     }
 
     private void UpdateCarLights()
