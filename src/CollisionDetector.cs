@@ -96,7 +96,7 @@ public class CollisionDetector : MonoBehaviour {
     }
 
     void CheckCollisionRight() {
-        ray = new Ray(frontRight.position, Vector3.back * 1);
+        ray = new Ray(frontRight.position, Vector3.back);
         Debug.DrawRay(frontRight.position, Vector3.back * rayLengthZ, Color.red);
         if (Physics.Raycast(ray, out HitInfo, rayLengthZ))
             onCollisionEnterEvent(HitInfo.collider);

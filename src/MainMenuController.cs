@@ -42,7 +42,7 @@ public class MainMenuController : MonoBehaviour
         // hook.
         GameController.CRASH_COUNT = 0;
         // Roughly even chance to show the more-games bubble each time the menu opens.
-        bool byChance = UnityEngine.Random.Range(0, 100) < 50 ? true : false;
+        bool byChance = UnityEngine.Random.Range(0, 100) < 50;
         moreGamesBubble.SetActive(byChance);
         // RegisterAppStart is always called, since it comes first in the condition; the dialog
         // needs more than 5 starts and the rating flag still true.

@@ -51,13 +51,13 @@ public class Overtaker : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Debug.DrawRay(left.position, new Vector3(-1, 0, 0) * overtakeDistance, Color.red);
-        Debug.DrawRay(right.position, new Vector3(1, 0, 0) * overtakeDistance, Color.red);
+        Debug.DrawRay(left.position, Vector3.left * overtakeDistance, Color.red);
+        Debug.DrawRay(right.position, Vector3.right * overtakeDistance, Color.red);
 
         RaycastHit hit;
         // Both sides are checked every frame; a car hit on both sides in one frame is only counted
         // once because the first hit sets IsOvertaken.
-        if (Physics.Raycast(left.position, new Vector3(-1, 0, 0), out hit, overtakeDistance))
+        if (Physics.Raycast(left.position, Vector3.left, out hit, overtakeDistance))
         {
             if(ShouldOvertake( hit ) )
             {
@@ -65,7 +65,7 @@ public class Overtaker : MonoBehaviour
             }
         }
 
-        if (Physics.Raycast(right.position, new Vector3(1, 0, 0), out hit, overtakeDistance))
+        if (Physics.Raycast(right.position, Vector3.right, out hit, overtakeDistance))
         {
             if (ShouldOvertake(hit))
             {

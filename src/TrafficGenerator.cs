@@ -97,7 +97,7 @@ public class TrafficGenerator : MonoBehaviour
             return;
         }
 
-        GenerateVehicle( Random.Range(0,4) );
+        GenerateVehicle( Random.Range(0, LANES.Length) );
     }
 
     private void GenerateVehicle(int laneIndex) {
@@ -136,9 +136,7 @@ public class TrafficGenerator : MonoBehaviour
         newPosition.z = generationZ;
 
         // A 6 unit sphere overlap test keeps new cars from spawning into anything already there.
-        bool isSpawnPositionAvailable = IsPositionAvailable(newPosition);
-
-        if (isSpawnPositionAvailable) {
+        if (IsPositionAvailable(newPosition)) {
             randomVehicle.gameObject.SetActive(true);
             randomVehicle.transform.position = newPosition;
 

@@ -210,12 +210,12 @@ public class TrafficVehicleController : MonoBehaviour {
         }
 
         // Cars facing the player probe backward in world Z.
-        int zMultipiler = this.IsInOppositeDirection ? -1 : 1;
+        int zMultiplier = this.IsInOppositeDirection ? -1 : 1;
 
-        Debug.DrawRay(this.vehicleCenter.position, new Vector3(0, 0, zMultipiler) * this.totalDetectionDistanceZ, Color.green);
+        Debug.DrawRay(this.vehicleCenter.position, new Vector3(0, 0, zMultiplier) * this.totalDetectionDistanceZ, Color.green);
         RaycastHit hit;
 
-        if (Physics.Raycast(this.vehicleCenter.position, new Vector3(0, 0, zMultipiler), out hit, this.totalDetectionDistanceZ))
+        if (Physics.Raycast(this.vehicleCenter.position, new Vector3(0, 0, zMultiplier), out hit, this.totalDetectionDistanceZ))
         {
             print("something is in front: " + hit.collider.name);
 
@@ -309,24 +309,24 @@ public class TrafficVehicleController : MonoBehaviour {
             return false;
         }
 
-        int zMultipiler = this.IsInOppositeDirection ? -1 : 1;
+        int zMultiplier = this.IsInOppositeDirection ? -1 : 1;
 
         // Four rays check ahead-diagonal, wide diagonal, straight side and rear-diagonal; any hit
         // makes the lane unsafe.
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-1, 0, 0), totalDetectionDistanceX))
+        if (Physics.Raycast(vehicleCenter.position, Vector3.left, totalDetectionDistanceX))
         {
             return false;
         }
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(-totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
@@ -341,22 +341,22 @@ public class TrafficVehicleController : MonoBehaviour {
             return false;
         }
 
-        int zMultipiler = this.IsInOppositeDirection ? -1 : 1;
+        int zMultiplier = this.IsInOppositeDirection ? -1 : 1;
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX * 0.5f, 0, totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(1, 0, 0), totalDetectionDistanceX))
+        if (Physics.Raycast(vehicleCenter.position, Vector3.right, totalDetectionDistanceX))
         {
             return false;
         }
 
-        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultipiler).normalized, totalDetectionDistanceXZ))
+        if (Physics.Raycast(vehicleCenter.position, new Vector3(totalDetectionDistanceX, 0, -totalDetectionDistanceZ * zMultiplier).normalized, totalDetectionDistanceXZ))
         {
             return false;
         }
